@@ -116,10 +116,7 @@ public class SelectHagakiTests
         string gone = Ui.Card(dir, "d.png", ImageFormat.Png);
         string account = Ui.Service();
         SelectHagaki form = Ui.SignedIn(Ui.ListFile(dir, png + "\t" + jpg + "\t" + tif + "\t" + gone + "\t\t"));
-        foreach (ListViewItem card in Ui.Find<ListView>(form, "HagakiList").Items)
-        {
-            card.Checked = true;
-        }
+        Ui.CheckAll(form);
         File.Delete(gone);
         Ui.Find<ComboBox>(form, "comboAlbum").SelectedIndex = 0;
 
@@ -143,7 +140,8 @@ public class SelectHagakiTests
         string dir = Ui.NewDir();
         string account = Ui.Service();
         SelectHagaki form = Ui.SignedIn(Ui.ListFile(dir, Ui.Card(dir, "a.png", ImageFormat.Png) + "\t" + Ui.Card(dir, "b.png", ImageFormat.Png) + "\t\t\t\t"));
-        Ui.CheckAllAndWhenLogged(form, "アップロード完了しました。", Ui.Find<Button>(form, "btnCancel").PerformClick);
+        Ui.CheckAll(form);
+        Ui.WhenLogged(form, "アップロード完了しました。", Ui.Find<Button>(form, "btnCancel").PerformClick);
 
         Ui.Upload(form);
 
@@ -159,7 +157,8 @@ public class SelectHagakiTests
         string dir = Ui.NewDir();
         string account = Ui.Service();
         SelectHagaki form = Ui.SignedIn(Ui.ListFile(dir, Ui.Card(dir, "a.png", ImageFormat.Png) + "\t\t\t\t\t"));
-        Ui.CheckAllAndWhenLogged(form, "アップロードを開始します。", form.Close);
+        Ui.CheckAll(form);
+        Ui.WhenLogged(form, "アップロードを開始します。", form.Close);
 
         Ui.Find<Button>(form, "btnUpload").PerformClick();
         System.Threading.Thread worker = (System.Threading.Thread)typeof(SelectHagaki)

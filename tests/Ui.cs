@@ -121,14 +121,21 @@ static class Ui
     }
 
     /// <summary>
-    /// Checks every card and has act run, on the UI thread, when the log first shows text.
+    /// Checks every card.
     /// </summary>
-    public static void CheckAllAndWhenLogged(Form form, string text, Action act)
+    public static void CheckAll(Form form)
     {
         foreach (ListViewItem card in Find<ListView>(form, "HagakiList").Items)
         {
             card.Checked = true;
         }
+    }
+
+    /// <summary>
+    /// Has act run, on the UI thread, when the log first shows text.
+    /// </summary>
+    public static void WhenLogged(Form form, string text, Action act)
+    {
         TextBox log = Find<TextBox>(form, "textLog");
         bool done = false;
         log.TextChanged += (s, e) =>
