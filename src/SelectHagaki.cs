@@ -279,6 +279,7 @@ namespace EvernoteUploader
                 {
                     str = "image/bmp";
                 }
+                image.Dispose();
             }
             catch
             {
@@ -348,6 +349,11 @@ namespace EvernoteUploader
         /// <param name="e"></param>
         private void HagakiList_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // 前のプレビュー画像を解放する
+            if (photoPreview.Image != null)
+            {
+                photoPreview.Image.Dispose();
+            }
             if (HagakiList.SelectedItems.Count > 0)
             {
                 this.Cursor = Cursors.WaitCursor;
@@ -572,8 +578,15 @@ namespace EvernoteUploader
                 // Controls are re-enabled after the loop, whether it finished or was cancelled.
                 this.Invoke(delegateUpdateControl, true);
             }
-            catch
+            catch (System.Threading.ThreadAbortException)
             {
+                // 画面を閉じる時の中断はそのまま終える
+            }
+            catch (Exception ex)
+            {
+                // 途中のエラーをログに残し、操作できる状態に戻す
+                this.Invoke(delegateSetLogText, "アップロードに失敗しました。" + ex.Message);
+                this.Invoke(delegateUpdateControl, true);
             }
         }
 
