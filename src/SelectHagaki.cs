@@ -33,18 +33,18 @@ namespace EvernoteUploader
                 id = "";
             }
 
-            public ComboItem(string str)
+            public ComboItem(string strDispName)
             {
-                dispname = str;
+                dispname = strDispName;
                 albumname = "";
                 id = "";
             }
 
-            public ComboItem(string str1, string str2, string str3)
+            public ComboItem(string strDispName, string strAlbumName, string strId)
             {
-                dispname = str1;
-                albumname = str2;
-                id = str3;
+                dispname = strDispName;
+                albumname = strAlbumName;
+                id = strId;
             }
 
             /// <summary>
@@ -68,22 +68,22 @@ namespace EvernoteUploader
             public string albumname;
             public string albumid;
 
-            public UploadItem(string str1, string str2, long l)
+            public UploadItem(string strDispName, string strFilePath, long lFileLength)
             {
-                dispname = str1;
-                filepath = str2;
-                filelength = l;
+                dispname = strDispName;
+                filepath = strFilePath;
+                filelength = lFileLength;
                 albumname = "";
                 albumid = "";
 
             }
-            public UploadItem(string str1, string str2, long l, string str3, string str4)
+            public UploadItem(string strDispName, string strFilePath, long lFileLength, string strAlbumName, string strAlbumId)
             {
-                dispname = str1;
-                filepath = str2;
-                filelength = l;
-                albumname = str3;
-                albumid = str4;
+                dispname = strDispName;
+                filepath = strFilePath;
+                filelength = lFileLength;
+                albumname = strAlbumName;
+                albumid = strAlbumId;
 
             }
         }
@@ -114,7 +114,7 @@ namespace EvernoteUploader
         private long GetCheckedHagakiList(List<UploadItem> list)
         {
             // The running total of the byte lengths of the files that opened.
-            long ll = 0;
+            long lAllFilesize = 0;
             foreach (ListViewItem lvi in HagakiList.CheckedItems)
             {
                 try
@@ -124,7 +124,7 @@ namespace EvernoteUploader
                     FileStream fs = new System.IO.FileStream(lvi.Tag.ToString(), FileMode.Open, FileAccess.Read);
                     UploadItem u = new UploadItem(lvi.Text, lvi.Tag.ToString(), fs.Length);
                     list.Add(u);
-                    ll += fs.Length;
+                    lAllFilesize += fs.Length;
                     fs.Close();
 
                 }
@@ -133,7 +133,7 @@ namespace EvernoteUploader
                     SetLogText(lvi.Tag.ToString() + "の読み込みに失敗しました。");
                 }
             }
-            return ll;
+            return lAllFilesize;
         }
 
         /// <summary>
@@ -142,13 +142,13 @@ namespace EvernoteUploader
         /// <returns>選択したアルバム</returns>
         private string GetSelectedAlbumId()
         {
-            ComboItem i = comboAlbum.SelectedItem as ComboItem;
-            return i.id;
+            ComboItem ci = comboAlbum.SelectedItem as ComboItem;
+            return ci.id;
         }
         private string GetSelectedAlbumName()
         {
-            ComboItem i = comboAlbum.SelectedItem as ComboItem;
-            return i.dispname;
+            ComboItem ci = comboAlbum.SelectedItem as ComboItem;
+            return ci.dispname;
         }
 
         /// <summary>
@@ -183,9 +183,9 @@ namespace EvernoteUploader
                 while (sr.Peek() != -1)
                 {
                     string str = sr.ReadLine();
-                    string[] sr2 = str.Split('\t');
+                    string[] fields = str.Split('\t');
 
-                    if (sr2.Length != 6)
+                    if (fields.Length != 6)
                     {
                         // A line that does not split into exactly six tab-separated fields adds no
                         // cards, but it still moves the year on by one.
@@ -201,24 +201,24 @@ namespace EvernoteUploader
                     for (int i = 0; i < 6; i++)
                     {
                         // An empty field means no card of that kind and direction for that year.
-                        if (sr2[i] == "")
+                        if (fields[i] == "")
                         {
                             continue;
                         }
                         string filename = "";
                         try
                         {
-                            filename = Path.GetFileName(sr2[i]);
+                            filename = Path.GetFileName(fields[i]);
                             // The image is loaded only to prove it is readable. It is disposed at
                             // once because Image.FromFile holds the file open until disposal.
-                            Image img = Image.FromFile(sr2[i]);
+                            Image img = Image.FromFile(fields[i]);
                             img.Dispose();
                         }
                         catch
                         {
                             // An unreadable card is logged and left out of the list, so the list
                             // can have fewer rows than the file has fields.
-                            SetLogText(sr2[i] + "(" + iYear.ToString() + "年 " + skind[i] + " " + saction[i] + ")の読み込みに失敗しました。");
+                            SetLogText(fields[i] + "(" + iYear.ToString() + "年 " + skind[i] + " " + saction[i] + ")の読み込みに失敗しました。");
                             continue;
                         }
 
@@ -228,7 +228,7 @@ namespace EvernoteUploader
                         lvi.SubItems.Add(saction[i]);
                         // Tag holds the full path. The preview and the upload list both read it
                         // back from here.
-                        lvi.Tag = sr2[i];
+                        lvi.Tag = fields[i];
                         this.HagakiList.Items.Add(lvi);
 
                     }
@@ -524,10 +524,10 @@ namespace EvernoteUploader
                     u.albumname = albumname;
                     u.albumid = albumid;
 
-                    bool flag = true;
+                    bool bSuccess = true;
 
-                    string s = "[" + u.dispname + "] -> [" + u.albumname + "]";
-                    this.Invoke(delegateSetLogText, "アップロードを開始します。" + s);
+                    string logTarget = "[" + u.dispname + "] -> [" + u.albumname + "]";
+                    this.Invoke(delegateSetLogText, "アップロードを開始します。" + logTarget);
 
                     // 添付対象のバイナリデータ
                     Data data = new Data();
@@ -541,15 +541,15 @@ namespace EvernoteUploader
                     // 添付ファイルのリスト
                     List<Resource> resourceList = new List<Resource>();
 
-                    flag = CreateNote(u, data, resource, note, resourceList);
+                    bSuccess = CreateNote(u, data, resource, note, resourceList);
 
-                    if (flag == true)
+                    if (bSuccess == true)
                     {
-                        flag = UploadNote(note);
+                        bSuccess = UploadNote(note);
                     }
-                    if (flag == false)
+                    if (bSuccess == false)
                     {
-                        this.Invoke(delegateSetLogText, "アップロードに失敗しました。" + s);
+                        this.Invoke(delegateSetLogText, "アップロードに失敗しました。" + logTarget);
                     }
 
                     // A failed card's length is still counted, so the bar reaches the end once
@@ -561,9 +561,9 @@ namespace EvernoteUploader
 
                     this.Invoke(delegateUpdateProgressBar, percentage);
 
-                    if (flag == true)
+                    if (bSuccess == true)
                     {
-                        this.Invoke(delegateSetLogText, "アップロード完了しました。" + s);
+                        this.Invoke(delegateSetLogText, "アップロード完了しました。" + logTarget);
                     }
 
                 }
@@ -617,7 +617,7 @@ namespace EvernoteUploader
             noteStore = sf.CreateNoteStore();
 
             Notebook nb = noteStore.GetDefaultNotebook();
-            string s = nb.Guid;
+            string defaultGuid = nb.Guid;
 
 
             IList<Notebook> notebookList = noteStore.ListNotebooks();
@@ -632,7 +632,7 @@ namespace EvernoteUploader
             for (int i = 0; i < comboAlbum.Items.Count; i++)
             {
                 ComboItem ci = comboAlbum.Items[i] as ComboItem;
-                if (s == ci.id)
+                if (defaultGuid == ci.id)
                 {
                     comboAlbum.SelectedIndex = i;
                 }
