@@ -417,7 +417,6 @@ namespace EvernoteUploader
         {
             try
             {
-                FileInfo fileInfo = new FileInfo(ui.filepath);
                 FileStream fileStream = new FileStream(ui.filepath, FileMode.Open, FileAccess.Read);
                 long fileLength = fileStream.Length;
 
@@ -431,7 +430,7 @@ namespace EvernoteUploader
                 // "0aff". The en-media tag refers to the attached resource by this hash.
                 string hashHex = BitConverter.ToString(bodyHash).ToLower().Replace("-", "");
 
-                data.Size = (int)fileContent.Length;
+                data.Size = fileContent.Length;
                 data.BodyHash = bodyHash;
                 data.Body = fileContent;
 
